@@ -25,9 +25,10 @@ namespace Reports.Business
         protected static void CreateHeaderMergeCell(int row, int colStart, int colEnd, string text, ref ExcelWorksheet sheet, int fontSize = 0)
         {
             CreateHeaderCell(row, colStart, text, ref sheet, fontSize);
-            // Sets the size again without the positive check, so a fontSize of 0 is written as
-            // size 0 rather than left unchanged.
-            sheet.Cells[row, colStart].Style.Font.Size = fontSize;
+            // Sets the size again; as in CreateHeaderCell, a fontSize of 0 or less leaves it
+            // unchanged.
+            if (fontSize > 0)
+                sheet.Cells[row, colStart].Style.Font.Size = fontSize;
             sheet.Cells[row, colStart, row, colEnd].Merge = true;
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using OfficeOpenXml;
 using Reports.Business.DebtorPriceGroupReport;
 using Xunit;
 
@@ -40,6 +41,9 @@ namespace Reports.Tests
             Assert.Equal(new[] {"DPG-D1", "DPG-D1 name", "34", "1033", "3", "2", "1", "8", "16", "4"}, data.ReadRow(file, 3, 1, 10));
             Assert.Equal(new[] {"DPG-D2", "DPG-D2 name", "4", "200", "0", "0", "0", "4", "0", "0"}, data.ReadRow(file, 4, 1, 10));
             Assert.Equal(new[] {"DPG-D3", "DPG-D3 name", "0", "0", "0", "0", "0", "0", "0", "0"}, data.ReadRow(file, 5, 1, 10));
+            // The merged headers take no size of their own, so they keep the sheet's.
+            using (var package = new ExcelPackage(new FileInfo(file)))
+                Assert.Equal(7f, package.Workbook.Worksheets["DPG"].Cells[1, 1].Style.Font.Size);
         }
     }
 }

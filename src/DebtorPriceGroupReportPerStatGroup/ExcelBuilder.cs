@@ -46,9 +46,9 @@ namespace Reports.Business.DebtorPriceGroupReportPerStatGroup
                     sheet.PrinterSettings.LeftMargin = 0.14m;
                     sheet.PrinterSettings.RightMargin = 0.05m;
                     sheet.View.PageLayoutView = false;
-                    // Freezes the two header rows and the columns to the left of column 40, so the
-                    // frozen area reaches past the last data column, 37.
-                    sheet.View.FreezePanes(3, 40);
+                    // Freezes the two header rows and the debtor columns 1 to 3, so the other
+                    // columns scroll beside them.
+                    sheet.View.FreezePanes(3, 4);
                     // The filter buttons are set on header row 2, above the data rows.
                     sheet.Cells[2, 1, 2, 40].AutoFilter = true;
                     sheet.Cells.Style.Font.Size = 7f;

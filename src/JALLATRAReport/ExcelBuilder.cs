@@ -52,7 +52,7 @@ namespace Reports.Business.JALLATRAReport
                     // Column numbers here must match the layout written by addValueRow: 3 is the
                     // name column, 4–5 amounts, 6–19 quantities, 20–21 YTD amounts, 22–23 YTD
                     // quantities.
-                    SetColumnStyleDecimal(3, ref sheet);
+                    SetColumnStyleDecimal(5, ref sheet);
                     SetColumnStyleDecimal(4, ref sheet);
                     for (int i = 6; i <= 19; i++)
                         SetColumnStyleInteger(i, ref sheet);

@@ -6,7 +6,7 @@ namespace Reports.Business.JALLATRAReport
 {
     /// <summary>
     /// Loads data in the constructor, so creating a builder queries all documents and debtors for
-    /// the group and period at once.
+    /// the group and for the period and year to date at once.
     /// </summary>
     public class ReportBuilder
     {
@@ -32,10 +32,14 @@ namespace Reports.Business.JALLATRAReport
         {
             Report = new Report();
 
-            _documents = Invoice.LoadListForDebtorPriceGroupInDaterange(DebtorPriceGroup, From, To).Cast<DocumentBase>().ToList();
+            // Documents are loaded from 1 January of To's year when that is before From, so the
+            // year-to-date figures see the months before the period; buildReportRow keeps the
+            // period figures to From–To.
+            var loadFrom = new DateTime(To.Year, 1, 1) < From ? new DateTime(To.Year, 1, 1) : From;
+            _documents = Invoice.LoadListForDebtorPriceGroupInDaterange(DebtorPriceGroup, loadFrom, To).Cast<DocumentBase>().ToList();
             // Credit memos are added with the invoices so their quantities and amounts are summed
             // together with them.
-            _documents.AddRange(Creditmemo.LoadListForDebtorPriceGroupInDaterange(DebtorPriceGroup, From, To));
+            _documents.AddRange(Creditmemo.LoadListForDebtorPriceGroupInDaterange(DebtorPriceGroup, loadFrom, To));
 
             // adding debtors that has no transactions in the period
             var debtors = Data.Debtor.GetRowsForPriceGroup(DebtorPriceGroup);
@@ -77,8 +81,8 @@ namespace Reports.Business.JALLATRAReport
         {
             // Transaction type "80" is counted as the PSA Shop channel; every other type,
             // including null, counts as EW.
-            var psaList = new List<DocumentLine>(itemType.Value.Where(q => q.TransactionType == "80"));
-            var otherList = new List<DocumentLine>(itemType.Value.Where(q => q.TransactionType != "80"));
+            var psaList = new List<DocumentLine>(itemType.Value.Where(q => q.TransactionType == "80" && q.TransactionDate >= From));
+            var otherList = new List<DocumentLine>(itemType.Value.Where(q => q.TransactionType != "80" && q.TransactionDate >= From));
             var psaQty = psaList.Sum(p => p.Qty);
             var otherQty = otherList.Sum(p => p.Qty);
             switch (itemType.Key)
@@ -128,9 +132,7 @@ namespace Reports.Business.JALLATRAReport
             row.PsaQtyTotal += psaQty;
             row.OtherQtyTotal += otherQty;
             
-            // Year-to-date runs from 1 January of To's year up to To, but only over lines already
-            // loaded for From–To; with From 2 March and To 30 June, January and February are not
-            // included.
+            // Year-to-date runs from 1 January of To's year up to To, whatever From is.
             var yearlyStart = new DateTime(To.Year, 1, 1);
             List<DocumentLine> psaYearList = itemType.Value.Where(q => q.TransactionType == "80" && q.TransactionDate >= yearlyStart && q.TransactionDate <= To).ToList();
             List<DocumentLine> otherYearList = itemType.Value.Where(q => q.TransactionType != "80" && q.TransactionDate >= yearlyStart && q.TransactionDate <= To).ToList();

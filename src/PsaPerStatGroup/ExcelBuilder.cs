@@ -54,8 +54,8 @@ namespace Reports.Business.PsaPerStatGroup
 
                    
                     //Kolonneformat
-                    SetColumnStyleDecimal(3, ref sheet);
-                    // Column numbers here must match the positions written in addValueRow: 3-4
+                    SetColumnStyleDecimal(5, ref sheet);
+                    // Column numbers here must match the positions written in addValueRow: 4-5
                     // decimal, 6-19 integer quantities, 20-35 decimal amounts.
                     SetColumnStyleDecimal(4, ref sheet);
 

@@ -35,8 +35,12 @@ namespace Reports.Business.PsaPerStatGroup
         {
             Report = new Report();
 
-            _documents = Invoice.LoadListForDebtorPriceGroupInDaterange(DebtorPriceGroup, From, To).Cast<DocumentBase>().ToList();
-            _documents.AddRange(Creditmemo.LoadListForDebtorPriceGroupInDaterange(DebtorPriceGroup, From, To));
+            // As in JALLATRAReport, documents are loaded from 1 January of To's year when that is
+            // before From, and the period figures keep to From–To.
+            var yearlyStart = new DateTime(To.Year, 1, 1);
+            var loadFrom = yearlyStart < From ? yearlyStart : From;
+            _documents = Invoice.LoadListForDebtorPriceGroupInDaterange(DebtorPriceGroup, loadFrom, To).Cast<DocumentBase>().ToList();
+            _documents.AddRange(Creditmemo.LoadListForDebtorPriceGroupInDaterange(DebtorPriceGroup, loadFrom, To));
 
             // Account numbers come from the debtor list, and debtors with no document get an empty
             // placeholder invoice so they still get a row of zeros.
@@ -47,15 +51,13 @@ namespace Reports.Business.PsaPerStatGroup
             foreach (var deb in debtors.Where(deb => _documents.All(p => p.CustomerNo != deb.DebtorNo)))
                 _documents.Add(new Invoice {CustomerNo = deb.DebtorNo, CustomerName = deb.DebtorName, CustomerAccountNo = deb.AccountNo, Lines = new List<DocumentLine>()});
 
-            // Year-to-date runs from 1 January of To's year up to To, over the lines loaded for
-            // From–To, as in JALLATRAReport.
-            var yearlyStart = new DateTime(To.Year, 1, 1);
+            // Year-to-date runs from 1 January of To's year up to To, whatever From is.
             foreach (var docs in _documents.GroupBy(p => p.CustomerNo))
             {
                 var row = new ReportRow {DebtorNo = docs.Key, DebtorName = docs.First().CustomerName, DebtorAccountNo = docs.FirstOrDefault(p => !string.IsNullOrEmpty(p.CustomerAccountNo))?.CustomerAccountNo};
                 foreach (var category in docs.SelectMany(p => p.Lines).GroupBy(p => p.ReportItemType))
                 {
-                    AddPeriodFigures(category.Key, category, row);
+                    AddPeriodFigures(category.Key, category.Where(q => q.TransactionDate >= From), row);
                     AddYearToDate(category.Key, category.Where(q => q.TransactionDate >= yearlyStart && q.TransactionDate <= To), row);
                 }
                 Report.ReportRows.Add(row);
