@@ -16,7 +16,7 @@ namespace Reports.Business.DebtorPriceGroupReport
             List<Creditmemo> result = new List<Creditmemo>();
             foreach (var creditmemo in creditmemos)
             {
-                var i = new Creditmemo()
+                var c = new Creditmemo()
                            {
                                CreditmemoNo = creditmemo.CreditmemoNo,
                                CustomerNo = creditmemo.CustomerNo,
@@ -33,9 +33,9 @@ namespace Reports.Business.DebtorPriceGroupReport
                     // Amount and quantity are multiplied by -1 so that credits subtract from
                     // invoiced totals when all documents are summed per customer.
                     var docLine = new DocumentLine { ItemNo = itemRow.ItemNo, ItemType = item.ItemType, LineAmount = itemRow.LineAmount * -1, Qty = itemRow.Qty * -1, StatisticsGroup = item.StatisticsGroup };
-                    i.Lines.Add(docLine);
+                    c.Lines.Add(docLine);
                 }
-                result.Add(i);
+                result.Add(c);
             }
             return result;
         }

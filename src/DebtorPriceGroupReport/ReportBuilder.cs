@@ -47,20 +47,20 @@ namespace Reports.Business.DebtorPriceGroupReport
             }
 
             // Create report Rows
-            var debtorItemTypeGroups = _documents.GroupBy(p => p.CustomerNo).ToList().ToDictionary(p => p.Key, p=> p.ToList());
-            foreach (var debtorItemTypeGroup in debtorItemTypeGroups)
+            var documentsPerDebtor = _documents.GroupBy(p => p.CustomerNo).ToList().ToDictionary(p => p.Key, p=> p.ToList());
+            foreach (var debtorDocuments in documentsPerDebtor)
             {
                 // Every group has at least one document, so this check never skips; the name is
                 // taken from the first document.
-                var document = debtorItemTypeGroup.Value.FirstOrDefault();
+                var document = debtorDocuments.Value.FirstOrDefault();
                 if (document == null) continue;
 
-                var debtorNo = debtorItemTypeGroup.Key;
+                var debtorNo = debtorDocuments.Key;
                 var debtorName = document.CustomerName;
                 // Lines of all of the customer's documents are regrouped by category, dropping
                 // Unknown, so each category is summed once per customer.
                 var groupedData =
-                    debtorItemTypeGroup.Value.SelectMany(p => p.Lines.GroupBy(q => q.ReportItemType))
+                    debtorDocuments.Value.SelectMany(p => p.Lines.GroupBy(q => q.ReportItemType))
                         .Where(p => p.Key != DocumentLine.ReportItemTypes.Unknown)
                         .GroupBy(p => p.Key)
                         .ToDictionary(p => p.Key, p => p.SelectMany(q => q.ToList()));

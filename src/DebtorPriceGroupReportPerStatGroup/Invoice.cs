@@ -16,47 +16,47 @@ namespace Reports.Business.DebtorPriceGroupReportPerStatGroup
         {
             // Head rows come only from the given price group and date range; an empty result gives
             // an empty list, never null.
-            var creditmemosHeads = InvoiceHead.GetRowsWithForGroupInDaterange(debtorPriceGroup, from, to);
+            var invoiceHeads = InvoiceHead.GetRowsWithForGroupInDaterange(debtorPriceGroup, from, to);
 
-            var Creditmemos = new List<Invoice>();
+            var invoices = new List<Invoice>();
 
-            foreach (var crHead in creditmemosHeads)
+            foreach (var invoiceHead in invoiceHeads)
             {
-                var Creditmemo = new Invoice
+                var invoice = new Invoice
                 {
-                    CreditmemoNo = crHead.InvoiceNo,
-                    CustomerNo = crHead.CustomerNo,
-                    CustomerName = crHead.CustomerName,
-                    TransactionDate = crHead.TransactionDate,
+                    CreditmemoNo = invoiceHead.InvoiceNo,
+                    CustomerNo = invoiceHead.CustomerNo,
+                    CustomerName = invoiceHead.CustomerName,
+                    TransactionDate = invoiceHead.TransactionDate,
                     Lines = new List<DocumentLine>()
                 };
 
                 // Only item rows of the invoice are loaded, so lines without an item number do not
                 // reach the report.
-                var thisCreditmemosLines = InvoiceLine.GetItemRowsForInvoice(crHead.InvoiceNo);
-                foreach (var crLine in thisCreditmemosLines)
+                var invoiceLines = InvoiceLine.GetItemRowsForInvoice(invoiceHead.InvoiceNo);
+                foreach (var invoiceLine in invoiceLines)
                 {
                     // One item lookup per line; the item's type and statistics group are copied
                     // onto the line, and the result is used without a null check.
-                    var item = Item.GetSingle(crLine.ItemNo);
+                    var item = Item.GetSingle(invoiceLine.ItemNo);
 
                     var docLine = new DocumentLine
                     {
-                        ItemNo = crLine.ItemNo,
+                        ItemNo = invoiceLine.ItemNo,
                         ItemType = item.ItemType,
-                        LineAmount = crLine.LineAmount,
-                        Qty = crLine.Qty,
+                        LineAmount = invoiceLine.LineAmount,
+                        Qty = invoiceLine.Qty,
                         StatisticsGroup = item.StatisticsGroup,
-                        TransactionType = crLine.TransactionType,
-                        TransactionDate = crHead.TransactionDate,
+                        TransactionType = invoiceLine.TransactionType,
+                        TransactionDate = invoiceHead.TransactionDate,
                     };
 
-                    Creditmemo.Lines.Add(docLine);
+                    invoice.Lines.Add(docLine);
                 }
-                Creditmemos.Add(Creditmemo);
+                invoices.Add(invoice);
             }
 
-            return Creditmemos;
+            return invoices;
 
         }
 
@@ -66,44 +66,44 @@ namespace Reports.Business.DebtorPriceGroupReportPerStatGroup
         {
             // The range starts on 1 January of the end date's year, so an end date of 2015-03-10
             // covers 2015-01-01 to 2015-03-10.
-            var creditmemosHeads = InvoiceHead.GetRowsWithForGroupInDaterange(debtorPriceGroup,
+            var invoiceHeads = InvoiceHead.GetRowsWithForGroupInDaterange(debtorPriceGroup,
                 new DateTime(endDate.Year, 1, 1), endDate);
 
-            var Creditmemos = new List<Invoice>();
+            var invoices = new List<Invoice>();
 
-            foreach (var crHead in creditmemosHeads)
+            foreach (var invoiceHead in invoiceHeads)
             {
-                var Creditmemo = new Invoice
+                var invoice = new Invoice
                 {
-                    CreditmemoNo = crHead.InvoiceNo,
-                    CustomerNo = crHead.CustomerNo,
-                    CustomerName = crHead.CustomerName,
-                    TransactionDate = crHead.TransactionDate,
+                    CreditmemoNo = invoiceHead.InvoiceNo,
+                    CustomerNo = invoiceHead.CustomerNo,
+                    CustomerName = invoiceHead.CustomerName,
+                    TransactionDate = invoiceHead.TransactionDate,
                     Lines = new List<DocumentLine>()
                 };
 
-                var thisCreditmemosLines = InvoiceLine.GetItemRowsForInvoice(crHead.InvoiceNo);
-                foreach (var crLine in thisCreditmemosLines)
+                var invoiceLines = InvoiceLine.GetItemRowsForInvoice(invoiceHead.InvoiceNo);
+                foreach (var invoiceLine in invoiceLines)
                 {
-                    var item = Item.GetSingle(crLine.ItemNo);
+                    var item = Item.GetSingle(invoiceLine.ItemNo);
 
                     var docLine = new DocumentLine
                     {
-                        ItemNo = crLine.ItemNo,
+                        ItemNo = invoiceLine.ItemNo,
                         ItemType = item.ItemType,
-                        LineAmount = crLine.LineAmount,
-                        Qty = crLine.Qty,
+                        LineAmount = invoiceLine.LineAmount,
+                        Qty = invoiceLine.Qty,
                         StatisticsGroup = item.StatisticsGroup,
-                        TransactionType = crLine.TransactionType,
-                        TransactionDate = crHead.TransactionDate
+                        TransactionType = invoiceLine.TransactionType,
+                        TransactionDate = invoiceHead.TransactionDate
                     };
 
-                    Creditmemo.Lines.Add(docLine);
+                    invoice.Lines.Add(docLine);
                 }
-                Creditmemos.Add(Creditmemo);
+                invoices.Add(invoice);
             }
 
-            return Creditmemos;
+            return invoices;
         }
         #endregion
     }

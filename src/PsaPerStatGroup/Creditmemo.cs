@@ -11,28 +11,26 @@ namespace Reports.Business.PsaPerStatGroup
         /// </summary>
         public static List<Creditmemo> LoadListForDebtorPriceGroupInDaterange(string debtorPriceGroup, System.DateTime from, System.DateTime to)
         {
-            var invoiceHeads = CreditmemoHead.GetRowsWithForGroupInDaterange(debtorPriceGroup, from, to);
+            var creditmemoHeads = CreditmemoHead.GetRowsWithForGroupInDaterange(debtorPriceGroup, from, to);
 
             var retval = new List<Creditmemo>();
 
-            foreach (var invoiceHead in invoiceHeads)
+            foreach (var creditmemoHead in creditmemoHeads)
             {
-                var invoice = new Creditmemo{CreditmemoNo = invoiceHead.CreditmemoNo, CustomerNo = invoiceHead.CustomerNo, CustomerName = invoiceHead.CustomerName, TransactionDate = invoiceHead.TransactionDate, Lines = new List<DocumentLine>()};
+                var creditmemo = new Creditmemo{CreditmemoNo = creditmemoHead.CreditmemoNo, CustomerNo = creditmemoHead.CustomerNo, CustomerName = creditmemoHead.CustomerName, TransactionDate = creditmemoHead.TransactionDate, Lines = new List<DocumentLine>()};
 
-                var invoiceLines = CreditmemoLine.GetItemRowsForInvoice(invoiceHead.CreditmemoNo);
-                foreach (var invoiceLine in invoiceLines)
+                var creditmemoLines = CreditmemoLine.GetItemRowsForInvoice(creditmemoHead.CreditmemoNo);
+                foreach (var creditmemoLine in creditmemoLines)
                 {
                     //Hent item data
-                    var item = Item.GetSingle(invoiceLine.ItemNo);
+                    var item = Item.GetSingle(creditmemoLine.ItemNo);
 
                     // Amount and quantity are negated so credit memo lines subtract from invoice
                     // totals when both are summed.
-                    var tmp = new DocumentLine { ItemNo = invoiceLine.ItemNo, ItemType = item.ItemType, LineAmount = invoiceLine.LineAmount * -1, Qty = invoiceLine.Qty * -1, StatisticsGroup = item.StatisticsGroup, TransactionType = invoiceLine.TransactionType, TransactionDate = invoiceHead.TransactionDate};
-
-                    invoice.Lines.Add(tmp);
+                    creditmemo.Lines.Add(new DocumentLine { ItemNo = creditmemoLine.ItemNo, ItemType = item.ItemType, LineAmount = creditmemoLine.LineAmount * -1, Qty = creditmemoLine.Qty * -1, StatisticsGroup = item.StatisticsGroup, TransactionType = creditmemoLine.TransactionType, TransactionDate = creditmemoHead.TransactionDate});
                 }
 
-                retval.Add(invoice);
+                retval.Add(creditmemo);
 
             }
 

@@ -27,9 +27,7 @@ namespace Reports.Business.PsaPerStatGroup
                     //Hent item data
                     var item = Item.GetSingle(invoiceLine.ItemNo);
 
-                    var tmp = new DocumentLine { ItemNo = invoiceLine.ItemNo, ItemType = item.ItemType, LineAmount = invoiceLine.LineAmount, Qty = invoiceLine.Qty, StatisticsGroup = item.StatisticsGroup, TransactionType = invoiceLine.TransactionType, TransactionDate = invoiceHead.TransactionDate};
-
-                    invoice.Lines.Add(tmp);
+                    invoice.Lines.Add(new DocumentLine { ItemNo = invoiceLine.ItemNo, ItemType = item.ItemType, LineAmount = invoiceLine.LineAmount, Qty = invoiceLine.Qty, StatisticsGroup = item.StatisticsGroup, TransactionType = invoiceLine.TransactionType, TransactionDate = invoiceHead.TransactionDate});
                 }
 
                 retval.Add(invoice);
