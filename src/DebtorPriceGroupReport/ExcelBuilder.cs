@@ -23,9 +23,9 @@ namespace Reports.Business.DebtorPriceGroupReport
 
         public void GenerateExcel(string filename)
         {
-            // _book and EPPlusExcel are the same package, and it is disposed at the end of the
-            // block, so _book is unusable after GenerateExcel returns.
-            using (var EPPlusExcel = _book = new ExcelPackage())
+            // The package is disposed at the end of the block, so _book is unusable after
+            // GenerateExcel returns.
+            using (_book = new ExcelPackage())
             {
 
                 foreach (var reportBuilder in _reportData)

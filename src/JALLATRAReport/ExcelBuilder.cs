@@ -25,7 +25,7 @@ namespace Reports.Business.JALLATRAReport
         {
             // The package is disposed at the end of this block, so the file must be written inside
             // it; _book is not usable after GenerateExcel returns.
-            using (var p = _book = new ExcelPackage())
+            using (_book = new ExcelPackage())
             {
                 foreach (var rep in _reportData)
                 {

@@ -26,7 +26,7 @@ namespace Reports.Business.PsaPerStatGroup
         {
             
             // The package is disposed when the block ends, so the bytes must be written inside it.
-            using (ExcelPackage p = _book = new ExcelPackage())
+            using (_book = new ExcelPackage())
             {
                 // Worksheet names come from the group name. EPPlus rejects a second sheet with the
                 // same name, so each group may appear only once in the list.
@@ -40,8 +40,8 @@ namespace Reports.Business.PsaPerStatGroup
 
                     sheet.PrinterSettings.Orientation = eOrientation.Landscape;
                     sheet.PrinterSettings.PaperSize = ePaperSize.A4;
-                    sheet.PrinterSettings.LeftMargin = (decimal) 0.14;
-                    sheet.PrinterSettings.RightMargin = (decimal) 0.05;
+                    sheet.PrinterSettings.LeftMargin = 0.14m;
+                    sheet.PrinterSettings.RightMargin = 0.05m;
 
                     sheet.View.PageLayoutView = true;
                     sheet.Cells.Style.Font.Size = 7;
