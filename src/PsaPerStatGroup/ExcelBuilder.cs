@@ -30,13 +30,13 @@ namespace Reports.Business.PsaPerStatGroup
             {
                 // Worksheet names come from the group name. EPPlus rejects a second sheet with the
                 // same name, so each group may appear only once in the list.
-                foreach (var debtorPriceGroup in _reportData)
+                foreach (var reportBuilder in _reportData)
                 {
                     //Tilføj sheet
-                    _book.Workbook.Worksheets.Add(debtorPriceGroup.DebtorPriceGroup);
+                    _book.Workbook.Worksheets.Add(reportBuilder.DebtorPriceGroup);
 
                     //Vælg det netop tilføjet udsnit
-                    var sheet = _book.Workbook.Worksheets[debtorPriceGroup.DebtorPriceGroup];
+                    var sheet = _book.Workbook.Worksheets[reportBuilder.DebtorPriceGroup];
 
                     sheet.PrinterSettings.Orientation = eOrientation.Landscape;
                     sheet.PrinterSettings.PaperSize = ePaperSize.A4;
@@ -47,7 +47,7 @@ namespace Reports.Business.PsaPerStatGroup
                     sheet.Cells.Style.Font.Size = 7;
                     sheet.Cells.Style.Font.Name = "Helvetica";
                     sheet.HeaderFooter.FirstHeader.LeftAlignedText = "Lanmenex";
-                    sheet.HeaderFooter.FirstHeader.CenteredText = string.Format("Debitorgruppe {0}. Fra {1:yyyy-MM-dd} til {2:yyyy-MM-dd}", debtorPriceGroup.DebtorPriceGroup, debtorPriceGroup.From, debtorPriceGroup.To);
+                    sheet.HeaderFooter.FirstHeader.CenteredText = string.Format("Debitorgruppe {0}. Fra {1:yyyy-MM-dd} til {2:yyyy-MM-dd}", reportBuilder.DebtorPriceGroup, reportBuilder.From, reportBuilder.To);
                     // &P and &N are Excel header codes for the current page and the page count.
                     // The date is the time the file is built, not the report period.
                     sheet.HeaderFooter.EvenHeader.RightAlignedText = sheet.HeaderFooter.OddHeader.RightAlignedText = string.Format("{0:dd. MMM yyyy}\r\nPage: {1} / {2}", DateTime.Now, "&P", "&N");
@@ -134,7 +134,7 @@ namespace Reports.Business.PsaPerStatGroup
 
                     // Data starts at row 3. addValueRow advances _currRow, so rows follow in
                     // ReportRows order.
-                    foreach (ReportRow row in debtorPriceGroup.Report.ReportRows)
+                    foreach (ReportRow row in reportBuilder.Report.ReportRows)
                     {
                         addValueRow(row, ref sheet);
                     }
