@@ -81,8 +81,8 @@ namespace Reports.Business.JALLATRAReport
         {
             // Transaction type "80" is counted as the PSA Shop channel; every other type,
             // including null, counts as EW.
-            var psaList = new List<DocumentLine>(itemType.Value.Where(q => q.TransactionType == "80" && q.TransactionDate >= From));
-            var otherList = new List<DocumentLine>(itemType.Value.Where(q => q.TransactionType != "80" && q.TransactionDate >= From));
+            var psaList = new List<DocumentLine>(itemType.Value.Where(q => q.TransactionType == PsaPerStatGroup.ReportBuilder.PsaShopTransactionType && q.TransactionDate >= From));
+            var otherList = new List<DocumentLine>(itemType.Value.Where(q => q.TransactionType != PsaPerStatGroup.ReportBuilder.PsaShopTransactionType && q.TransactionDate >= From));
             var psaQty = psaList.Sum(p => p.Qty);
             var otherQty = otherList.Sum(p => p.Qty);
             switch (itemType.Key)
@@ -134,8 +134,8 @@ namespace Reports.Business.JALLATRAReport
             
             // Year-to-date runs from 1 January of To's year up to To, whatever From is.
             var yearlyStart = new DateTime(To.Year, 1, 1);
-            List<DocumentLine> psaYearList = itemType.Value.Where(q => q.TransactionType == "80" && q.TransactionDate >= yearlyStart && q.TransactionDate <= To).ToList();
-            List<DocumentLine> otherYearList = itemType.Value.Where(q => q.TransactionType != "80" && q.TransactionDate >= yearlyStart && q.TransactionDate <= To).ToList();
+            List<DocumentLine> psaYearList = itemType.Value.Where(q => q.TransactionType == PsaPerStatGroup.ReportBuilder.PsaShopTransactionType && q.TransactionDate >= yearlyStart && q.TransactionDate <= To).ToList();
+            List<DocumentLine> otherYearList = itemType.Value.Where(q => q.TransactionType != PsaPerStatGroup.ReportBuilder.PsaShopTransactionType && q.TransactionDate >= yearlyStart && q.TransactionDate <= To).ToList();
             var psaQtyYear = psaYearList.Sum(p => p.Qty);
             var otherQtyYear = otherYearList.Sum(p => p.Qty);
             var psaAmountYear = psaYearList.Sum(p => p.LineAmount);
